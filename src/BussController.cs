@@ -147,10 +147,6 @@ public class BussController : MonoBehaviour {
 			Fader.Instance.FadeIn(0.1f);
 			StartCoroutine("PlanLanding");
 		}
-
-		if (obj.gameObject.tag == "Water" ) {
-			GameManager.Instance.GameLoose (0);
-		}
 	}
 	/// <summary>
 	/// Detaches from the trailer and hands the body back to physics.
