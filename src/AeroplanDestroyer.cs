@@ -3,6 +3,7 @@ using System.Collections;
 
 public class AeroplanDestroyer : MonoBehaviour {
 	public GameObject fire;
+	bool crashed;
 
 	// Use this for initialization
 	void Start () {
@@ -17,6 +18,8 @@ public class AeroplanDestroyer : MonoBehaviour {
 	/// Waits 1.3 seconds so the fire shows before the round is lost.
 	/// </summary>
 	IEnumerator waste(){
+		if(crashed) yield break;
+		crashed = true;
 		yield return new WaitForSeconds(1.3f);
 		GameManager.Instance.GameLoose(0);
 	}

@@ -170,10 +170,15 @@ public class JobTests {
 			Program.Trigger ("plane", tag);
 		}
 		Assert.True (Get ("fire").activeSelf);
-		Engine.Play (1.2f);
+		Engine.Play (0.5f);
+		Program.Trigger ("plane", "Wall");
+		Engine.Play (0.7f);
 		Assert.False (Get ("failed").activeSelf);
 		Engine.Play (0.2f);
 		Assert.True (Get ("failed").activeSelf);
+		Get ("failed").SetActive (false);
+		Engine.Play (0.6f);
+		Assert.False (Get ("failed").activeSelf);
 	}
 
 	[Fact]
