@@ -11,7 +11,7 @@ public class BussController : MonoBehaviour {
 	public Transform PlanPlace2;
 	public Transform PlanPlace3;
 
-	bool check = true;
+	bool canBoard = true;
 	// Use this for initialization
 
 
@@ -82,11 +82,11 @@ public class BussController : MonoBehaviour {
 		
 	void OnTriggerEnter(Collider obj){
 
-		// check is true until the bus boards, so this fires once; the parking tags below act only
-		// while check is false, then set it back to true.
-		if (check && obj.gameObject.tag == "InTruck") {
+		// canBoard is true until the bus boards, so this fires once; the parking tags below act only
+		// while canBoard is false, then set it back to true.
+		if (canBoard && obj.gameObject.tag == "InTruck") {
 			Fader.Instance.FadeIn (0.1f);
-			check = false;
+			canBoard = false;
 			MakeChild ();
 			GameManager.Instance.TaskComplete ();
 			gameObject.GetComponent<Rigidbody> ().velocity = Vector3.zero;
@@ -110,8 +110,8 @@ public class BussController : MonoBehaviour {
 			GameManager.Instance.GameLoose (0);
 		}
 
-		if (!check && obj.gameObject.tag == "BussParking1") {
-			check = true;
+		if (!canBoard && obj.gameObject.tag == "BussParking1") {
+			canBoard = true;
 			gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 			busses [LBH.count].GetComponent<BussController> ().UnChild ();
 			GameManager.Instance.TaskComplete ();
@@ -119,8 +119,8 @@ public class BussController : MonoBehaviour {
 			gameObject.SetActive (false);
 		}
 
-		if(!check && obj.gameObject.tag == "BussParking"){
-			check = true;
+		if(!canBoard && obj.gameObject.tag == "BussParking"){
+			canBoard = true;
 			GameManager.Instance.TaskComplete ();
 			LBH.SPM.SwitchPlayer (0, false);
 			gameObject.SetActive (false);
